@@ -3,6 +3,9 @@ using System.Collections.Generic;
 
 namespace BelveNex.Accessibility.UI
 {
+    public delegate void OnObjectSelectionStarted(object sender, ObjectSelectionStartedEventArgs e);
+    public delegate void OnObjectSelectionChanged(object sender, ObjectSelectionChangedEventArgs e);
+    public delegate void OnObjectSelectionEnded(object sender, ObjectSelectionEndedEventArgs e);
 
     public class ObjectSelectionChangedEventArgs : EventArgs
     {

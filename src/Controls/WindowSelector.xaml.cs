@@ -4,7 +4,6 @@ using System.Runtime.InteropServices;
 using System.Windows.Controls;
 using System.Windows.Input;
 using BelveNex.Accessibility.UI.GlobalHook;
-using BelveNex.Accessibility.UI.WndProcHook;
 
 namespace BelveNex.Accessibility.UI.Controls
 {

@@ -120,7 +120,7 @@ namespace BelveNex.Accessibility.UI.Dialogs
                 return;
             }
 
-            var nodeBrowser = new NodeBrowser() { Owner = Window.GetWindow(this), SelectedWindow = window };
+            var nodeBrowser = new ShowableBrowser() { Owner = Window.GetWindow(this), SelectedShowable = window };
             if (nodeBrowser.ShowDialog() == true)
             {
                 var selectedNode = nodeBrowser.SelectedNode;

@@ -1,3 +1,5 @@
+using System.Windows.Forms;
+
 namespace BelveNex.Accessibility.UI.GlobalHook
 {
     internal delegate void KeyEventHandler(object sender, KeyEventArgs e);
