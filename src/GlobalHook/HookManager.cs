@@ -25,7 +25,7 @@ namespace BelveNex.Accessibility.UI.GlobalHook
 
         private delegate IntPtr HookProc(int nCode, IntPtr wParam, IntPtr lParam);
 
-        [DllImport("user32.dll", SetLastError = true)]
+        [DllImport("user32.dll")]
         private static extern IntPtr SetWindowsHookEx(int idHook, HookProc lpfn, IntPtr hMod, uint dwThreadId);
 
         [DllImport("user32.dll")]
@@ -42,7 +42,7 @@ namespace BelveNex.Accessibility.UI.GlobalHook
         private static MouseEventHandler mMouseUp;
 
         // Kept in a field, so that the collector leaves the delegate alive while the hook is set
-        private static HookProc mHookProc;
+        private static readonly HookProc mHookProc = MouseHookProc;
         private static IntPtr mHook = IntPtr.Zero;
 
         public static event MouseEventHandler MouseMove
@@ -62,16 +62,12 @@ namespace BelveNex.Accessibility.UI.GlobalHook
             bool wanted = mMouseMove != null || mMouseUp != null;
             if (wanted && mHook == IntPtr.Zero)
             {
-                mHookProc = MouseHookProc;
                 mHook = SetWindowsHookEx(WH_MOUSE_LL, mHookProc, GetModuleHandle(null), 0);
-                if (mHook == IntPtr.Zero)
-                    throw new System.ComponentModel.Win32Exception(Marshal.GetLastWin32Error());
             }
             else if (!wanted && mHook != IntPtr.Zero)
             {
                 UnhookWindowsHookEx(mHook);
                 mHook = IntPtr.Zero;
-                mHookProc = null;
             }
         }
 
