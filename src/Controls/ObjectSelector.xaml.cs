@@ -118,6 +118,9 @@ namespace BelveNex.Accessibility.UI.Controls
                     }
                 }
 
+                if (n != null && (!e.IsSelectable || newSelectedNode != n))
+                    n.Dispose();
+
                 return e.IsSelectable ? newSelectedNode : null;
             }
             return null;

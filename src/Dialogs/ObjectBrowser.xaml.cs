@@ -145,6 +145,7 @@ namespace BelveNex.Accessibility.UI.Dialogs
             SetWindowVisibility(false);
             SelectionStarted(this, new ObjectSelectionStartedEventArgs());
             System.Diagnostics.Debug.WriteLine(WindowBinding.WindowTitle + " <> " + WindowBinding.IsFilteredByWindowTitle);
+            SupportedWindows.Clear();
             try
             {
                 SupportedWindows.AddRange(Engine.FindWindows(WindowBinding.IsFilteredByWindowTitle ? WindowBinding.WindowTitle : null,

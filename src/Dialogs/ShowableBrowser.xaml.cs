@@ -151,7 +151,7 @@ namespace BelveNex.Accessibility.UI.Dialogs
 
                 Worker.RunWorkerCompleted += (s, args) =>
                 {
-                    if (args.Error != null)
+                    if (args.Error != null || IsClosing)
                         PurgeTreeNode(root, SelectedShowable);
 
                     if (!IsClosing)
@@ -211,8 +211,8 @@ namespace BelveNex.Accessibility.UI.Dialogs
                 var newSelectedItemNode = e.NewValue as LiveNodeBinding;
                 if (newSelectedItemNode != null && (!(newSelectedItemNode.Node is ISelectable)))
                 {
-                    var oldSelectedItemNode = e.NewValue as LiveNodeBinding;
-                    if (oldSelectedItemNode != null && oldSelectedItemNode is ISelectable)
+                    var oldSelectedItemNode = e.OldValue as LiveNodeBinding;
+                    if (oldSelectedItemNode != null && oldSelectedItemNode.Node is ISelectable)
                     {
                         var tvi = tvObjects.ItemContainerGenerator.ContainerFromItemRecursive(e.OldValue);
                         if (tvi != null)
