@@ -115,7 +115,7 @@ namespace BelveNex.Accessibility.UI.Controls
         {
             // WndProcHook events fire before HookManager events (which are for some reason asynchronous)
             // Thus we need to wait for things to catch up
-            Dispatcher.BeginInvoke(new Action(() => UpdateSelectedWindow(e.X, e.Y, true)), System.Windows.Threading.DispatcherPriority.Background, new object[0]); 
+            Dispatcher.BeginInvoke(new Action(() => UpdateSelectedWindow(e.X, e.Y, true)), System.Windows.Threading.DispatcherPriority.Background); 
         }
 
         void HookManager_MouseUp(object sender, GlobalHook.MouseEventArgs e)
@@ -132,7 +132,7 @@ namespace BelveNex.Accessibility.UI.Controls
                     UpdateSelectedWindow(e.X, e.Y, false);
                     SelectionEnded(this, new WindowSelectionEndedEventArgs {Window = mSelectedWindow});
                 }
-            }), System.Windows.Threading.DispatcherPriority.Background, new object[0]);
+            }), System.Windows.Threading.DispatcherPriority.Background);
         }
 
         #region Window selected event delegates
